@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class HeroWeapon : MonoBehaviour {
+	public int CurrentWeapon;
+}

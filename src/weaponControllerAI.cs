@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class weaponControllerAI : MonoBehaviour {
+	public bool StartFire;
+}
