@@ -117,7 +117,7 @@ public class MyGameManager : MonoBehaviour {
 			Minuts = Mathf.Floor (myTime / 60).ToString ("00");
 			// Minutes and seconds come from the same running value; for example myTime 125.3 gives
 			// "02" and "05".
-			Seconds = Mathf.RoundToInt (myTime % 60).ToString ("00");
+			Seconds = Mathf.FloorToInt (myTime % 60).ToString ("00");
 
 			// Time-up only applies in free mode, where the timer counts down.
 			if (myTime<=0 && Preferences.Instance.GameMode==1){
