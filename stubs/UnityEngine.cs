@@ -66,7 +66,7 @@ namespace UnityEngine {
 			if (t > 0)
 				destroys.Add (Tuple.Create (g, now + t));
 			else
-				Objects.RemoveAll (o => o == g || o.transform.IsChildOf (g.transform));
+				Objects.RemoveAll (o => o.transform.IsChildOf (g.transform));
 		}
 	}
 
@@ -177,7 +177,7 @@ namespace UnityEngine {
 		public Transform parent;
 
 		public bool IsChildOf (Transform other) {
-			return parent != null && (parent == other || parent.IsChildOf (other));
+			return this == other || parent != null && parent.IsChildOf (other);
 		}
 
 		// Turns forward (+Z) onto the target by the shortest rotation.
