@@ -63,9 +63,9 @@ public class FindTargetAndAttack : MonoBehaviour {
             weapAI.StartFire = false;
         }
 
-        // Attack runs only after the random delay expires. A target kept here is dropped by
+        // Attack runs only after the random delay expires, and not once the round has ended. A target kept here is dropped by
         // distance only at that check.
-        if(waitCurrent<=0 && target != null)
+        if(waitCurrent<=0 && target != null && !MyGameManager.GameEnd)
         {
             Attack();
             ResetWait();
@@ -92,7 +92,7 @@ public class FindTargetAndAttack : MonoBehaviour {
     {
         // The box is unrotated and centred half of viewRange.z along world +Z, e.g. 5 units when z
         // is 10.
-        Collider[] targets = Physics.OverlapBox(transform.position + Vector3.forward * viewRange.z * 0.5f, viewRange, Quaternion.identity, layer);
+        Collider[] targets = Physics.OverlapBox(transform.position + Vector3.forward * viewRange.z * 0.5f, viewRange * 0.5f, Quaternion.identity, layer);
 
         if (targets.Length > 0)
         {

@@ -83,7 +83,7 @@ public class FindTargetAndAttackCar : MonoBehaviour {
     {
         // Centre is offset half of viewRange.z along world +Z, not the car's facing, with no
         // rotation.
-        Collider[] targets = Physics.OverlapBox(transform.position + Vector3.forward * viewRange.z * 0.5f, viewRange, Quaternion.identity, layer);
+        Collider[] targets = Physics.OverlapBox(transform.position + Vector3.forward * viewRange.z * 0.5f, viewRange * 0.5f, Quaternion.identity, layer);
 
         if (targets.Length > 0)
         {

@@ -156,7 +156,7 @@ public class MyGameManager : MonoBehaviour {
 				RoboRotater [curPlayer - 1].SetActive (true);
 				TrasformerPlayers [curPlayer - 1].SetActive (false);
 				LastType = 1;             /// 1 is robot, 2 is flyCar, 3 is car, 4 is Flying robot
-				if (!CFInput.GetKeyDown (KeyCode.E)) {
+				if (CFInput.GetKeyDown (KeyCode.E)) {
 					TransGamePlay.SetActive (false);
 					RCC_Canvas.SetActive (false);
 				}

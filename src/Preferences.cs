@@ -344,8 +344,11 @@ public class Preferences
 		bool isConnected = false;
 		
 		HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create("http://www.google.com");
-		using(HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
-			isConnected = (int)resp.StatusCode >= 200 && (int)resp.StatusCode < 299;
+		try {
+			using(HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+				isConnected = (int)resp.StatusCode >= 200 && (int)resp.StatusCode < 299;
+		} catch (WebException) {
+		}
 		
 		return isConnected;
 		

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 public class EnemyTests : Scene {
-	// The player far away, then within shooting distance, then beyond it (18) or beyond the reset
-	// distance (25), out of the view box.
+	// The player far away, then behind the enemy (out of the view box), then within shooting
+	// distance, then beyond it (18) or beyond the reset distance (25), out of the view box.
 	[Theory]
 	[InlineData ("Levels1RoboEnemy1", 18)]
 	[InlineData ("Levels1RoboEnemy1", 25)]
@@ -25,6 +25,8 @@ public class EnemyTests : Scene {
 		Run ("wait 0.5");
 		Assert.True (patrol.enabled);
 		Assert.False (weapon.StartFire);
+		Run ("move TrasformerPlayers1 " + post.x + " 0 " + (post.z - 3), "wait 0.1");
+		Assert.False (weapon.StartFire || caught > 0);
 		Run ("move TrasformerPlayers1 " + (post.x + 3) + " 0 " + (post.z + 4), "wait 0.1");
 		Assert.True (weapon.StartFire && caught > 0 && enemy.transform.rotation.y > 0);
 		Assert.False (patrol.enabled);

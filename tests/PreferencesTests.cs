@@ -46,12 +46,17 @@ public class PreferencesTests : Scene {
 		Assert.Equal (Application.internetReachability != NetworkReachability.NotReachable, Preferences.Instance.CheckInternetConnectivity ());
 	}
 
-	// The request goes through a proxy on this machine that answers 200.
-	[Fact]
-	public void InternetIsAvailableWhenTheRequestIsAnswered () {
+	// The request goes through a proxy on this machine that answers 200, or that is not there.
+	[Theory]
+	[InlineData (true)]
+	[InlineData (false)]
+	public void InternetIsAvailableOnlyWhenTheRequestIsAnswered (bool answered) {
 		TcpListener listener = new TcpListener (IPAddress.Loopback, 0);
 		listener.Start ();
 		WebRequest.DefaultWebProxy = new WebProxy ("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+		if (!answered) {
+			listener.Stop ();
+		}
 		Task.Run (() => {
 			using (TcpClient client = listener.AcceptTcpClient ()) {
 				StreamReader request = new StreamReader (client.GetStream ());
@@ -60,7 +65,7 @@ public class PreferencesTests : Scene {
 				client.GetStream ().Write (Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
 			}
 		});
-		Assert.True (Preferences.Instance.IsInternetAvailable ());
+		Assert.Equal (answered, Preferences.Instance.IsInternetAvailable ());
 		listener.Stop ();
 	}
 }
