@@ -63,8 +63,8 @@ public class FindTargetAndAttack : MonoBehaviour {
             weapAI.StartFire = false;
         }
 
-        // Attack runs only after the random delay expires, and not once the round has ended. A target kept here is dropped by
-        // distance only at that check.
+        // Attack runs only after the random delay expires, and not once the round has ended. A
+        // target kept here is dropped by distance only at that check.
         if(waitCurrent<=0 && target != null && !MyGameManager.GameEnd)
         {
             Attack();
